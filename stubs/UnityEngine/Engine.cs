@@ -173,10 +173,10 @@ namespace UnityEngine
         }
 
         //active objects and their active children, in scene order
-        public static IEnumerable<GameObject> Active() => roots.ToList().SelectMany(Tree);
+        public static IEnumerable<GameObject> Active() => roots.SelectMany(Tree);
 
         static IEnumerable<GameObject> Tree(GameObject g) =>
-            g.activeSelf ? g.transform.children.ToList().SelectMany(t => Tree(t.gameObject)).Prepend(g) : Enumerable.Empty<GameObject>();
+            g.activeSelf ? g.transform.children.SelectMany(t => Tree(t.gameObject)).Prepend(g) : Enumerable.Empty<GameObject>();
 
         static List<MonoBehaviour> Scripts() => Active().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 

@@ -17,15 +17,14 @@ namespace UnityEngine
     {
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-        static Quaternion Turn(float degrees, Vector3 axis)
+        static Quaternion Turn(float degrees, float x, float y, float z)
         {
             var half = degrees * PI / 360;
-            return new Quaternion(axis.x * Sin(half), axis.y * Sin(half), axis.z * Sin(half), Cos(half));
+            return new Quaternion(x * Sin(half), y * Sin(half), z * Sin(half), Cos(half));
         }
 
         //z first, then x, then y, as the engine does
-        public static Quaternion Euler(float x, float y, float z) =>
-            Turn(y, new Vector3(0, 1, 0)) * Turn(x, new Vector3(1, 0, 0)) * Turn(z, new Vector3(0, 0, 1));
+        public static Quaternion Euler(float x, float y, float z) => Turn(y, 0, 1, 0) * Turn(x, 1, 0, 0) * Turn(z, 0, 0, 1);
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
