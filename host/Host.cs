@@ -114,7 +114,7 @@ public static class Host
 
     static KeyCode Key(string name) => System.Enum.Parse<KeyCode>(name, true);
     static GameObject Piece(string n) => Object.FindObjectsOfType<TetrisPiece>()[int.Parse(n)].gameObject;
-    static GameObject Button(string name) => Engine.Active().First(g => g.name == name);
+    public static GameObject Find(string name) => Engine.Active().FirstOrDefault(g => g.name == name);
     static int Count(string name) => Engine.Active().Count(g => g.name == name);
 
     //delivers an event to an object in the next frame, before Update, as the engine does
@@ -138,8 +138,8 @@ public static class Host
             case "hover": Send(Piece(arg), "OnMouseEnter"); break;
             case "click": Send(Piece(arg), "OnMouseDown"); break;
             case "leave": Send(Piece(arg), "OnMouseExit"); break;
-            case "point": Send(Button(arg), "OnPointerEnter", new PointerEventData()); break;
-            case "unpoint": Send(Button(arg), "OnPointerExit", new PointerEventData()); break;
+            case "point": Send(Find(arg), "OnPointerEnter", new PointerEventData()); break;
+            case "unpoint": Send(Find(arg), "OnPointerExit", new PointerEventData()); break;
             case "slider":
                 Engine.Frame(frameTime, () =>
                 {
