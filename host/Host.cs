@@ -132,7 +132,7 @@ public static class Host
                 Input.down.Add(Key(arg));
                 Engine.Frame(frameTime);
                 break;
-            case "hold": Input.held.Add(Key(arg)); break;
+            case "hold": Input.held.Add(Key(arg)); Input.down.Add(Key(arg)); break;
             case "release": Input.held.Remove(Key(arg)); break;
             case "axis": Input.axes[arg] = float.Parse(words[2]); break;
             case "hover": Send(Piece(arg), "OnMouseEnter"); break;

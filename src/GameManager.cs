@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
     void Update()
     {
         //restarts scene
-        if (Input.GetKeyDown(KeyCode.R) || Input.GetKey(KeyCode.Return))
+        if (Input.GetKeyDown(KeyCode.R) || Input.GetKeyDown(KeyCode.Return))
             SceneManager.LoadScene(0);
 
         scoreText.text = "<b>SCORE  </b>" + score.ToString();

@@ -114,8 +114,11 @@ public class GameTests
         Do("run 0.1", "click 0", "press R", "run 0.02");
         Assert.Equal("<b>SCORE  </b>0", Host.scoreText.text);
         Assert.Equal(4, Heights("Piece").Length);
-        Do("click 0", "hold Return", "run 0.02", "release Return", "run 0.02");
+        Do("click 0", "hold Return", "run 0.04");
         Assert.Equal("<b>SCORE  </b>0", Host.scoreText.text);
+        //the new round goes on while Return stays held
+        Do("run 0.1", "click 0", "run 0.02");
+        Assert.Equal("<b>SCORE  </b>10", Host.scoreText.text);
     }
 
     [Fact]
