@@ -6,14 +6,14 @@ using UnityEngine;
 public class TetrisPiece : MonoBehaviour
 {
     public GameObject particleS;
-    private Renderer renderer1;
+    private Renderer pieceRenderer;
 
     private bool entered;
     private Color startcolor;
 
     void Start()
     {
-        renderer1 = GetComponentInChildren<Renderer>();
+        pieceRenderer = GetComponentInChildren<Renderer>();
     }
 
     void Update()
@@ -25,16 +25,16 @@ public class TetrisPiece : MonoBehaviour
             {
                 // The colour is only compared before writing, so the material is not assigned
                 // again on every frame.
-                if (renderer1.material.color != Color.white)
+                if (pieceRenderer.material.color != Color.white)
                 {
-                    renderer1.material.color = Color.white;
+                    pieceRenderer.material.color = Color.white;
                 }
             }
             else
             {
-                if (renderer1.material.color != Color.red)
+                if (pieceRenderer.material.color != Color.red)
                 {
-                    renderer1.material.color = Color.red;
+                    pieceRenderer.material.color = Color.red;
                 }
             }
         }
@@ -58,7 +58,7 @@ public class TetrisPiece : MonoBehaviour
     private void OnMouseEnter()
     {
         //get color and say entered has happend
-        startcolor = renderer1.material.color;
+        startcolor = pieceRenderer.material.color;
         entered = true;
     }
 
@@ -66,6 +66,6 @@ public class TetrisPiece : MonoBehaviour
     {
         //undo setting color 
         entered = false;
-        renderer1.material.color = startcolor;
+        pieceRenderer.material.color = startcolor;
     }
 }
