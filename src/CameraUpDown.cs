@@ -15,8 +15,8 @@ public class CameraUpDown : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     private bool move;
 
     //max and min heigth
-    private float minHight = -0.5f;
-    private float maxHight = 200;
+    private float minHeight = -0.5f;
+    private float maxHeight = 200;
 
     void Update()
     {
@@ -34,12 +34,12 @@ public class CameraUpDown : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             {
                 // The height is checked before moving, so one step can overshoot the limit by up
                 // to one frame's movement.
-                if (motionCenter.transform.position.y > minHight)
+                if (motionCenter.transform.position.y > minHeight)
                     motionCenter.transform.Translate(0, -upDownSpeed, 0);
             }
             else
             {
-                if (motionCenter.transform.position.y < maxHight)
+                if (motionCenter.transform.position.y < maxHeight)
                     motionCenter.transform.Translate(0, upDownSpeed, 0);
             }
         }
@@ -52,12 +52,12 @@ public class CameraUpDown : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             //goes up or down, while checking the heigth
             if (down)
             {
-                if (motionCenter.transform.position.y > minHight)
+                if (motionCenter.transform.position.y > minHeight)
                     motionCenter.transform.Translate(0, -upDownSpeed, 0);
             }
             else
             {
-                if (motionCenter.transform.position.y < maxHight)
+                if (motionCenter.transform.position.y < maxHeight)
                     motionCenter.transform.Translate(0, upDownSpeed, 0);
             }
         }
