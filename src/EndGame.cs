@@ -32,7 +32,7 @@ public class EndGame : MonoBehaviour
             defaultUI.SetActive(false);
             gameOverUI.SetActive(true);
             // Expects the score Text on the second child of gameOverUI.
-            gameOverUI.transform.GetChild(1).GetComponent<Text>().text = ("SCORE " + GameManager.score.ToString());
+            gameOverUI.transform.GetChild(1).GetComponent<Text>().text = "SCORE " + GameManager.score.ToString();
 
             //let GameManager know game eneded
             GameManager.instance.GameEnded();
